@@ -35,14 +35,14 @@ namespace PELDEBEX.ServerCluster.Personal
             Text = Resources.ProductBaseName+"5.0.0.0";
         }
 
-        private async void FrmMain_Load(object o, EventArgs ad)
+        private async void FrmMain_Load(object sender, EventArgs e)
         {
             string defaultDataDirectory = Path.Combine(Path.GetTempPath(), "V003WidgetZalromexAuthorizationSoftwareWebKit");
             CoreWebView2Environment environment = await Microsoft.Web.WebView2.Core.CoreWebView2Environment.CreateAsync(null, defaultDataDirectory, null);
             await webView.EnsureCoreWebView2Async(environment);
 #pragma warning disable VSTHRD101 // Avoid unsupported async delegates
             // Subscribed before Source is set so the first DOMContentLoaded is not missed.
-            webView.CoreWebView2.DOMContentLoaded += GetUserData;
+            webView.CoreWebView2.DOMContentLoaded += CoreWebView2_DOMContentLoaded;
 #pragma warning restore VSTHRD101 // Avoid unsupported async delegates
             // The port is picked before the server starts, so another process could still take it
             // in between.
@@ -53,13 +53,13 @@ namespace PELDEBEX.ServerCluster.Personal
             server = new Server(port, "localhost", root);
             server.Start();
             string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"release/index.html");
-            // The first navigation only gets WebView2 to raise DOMContentLoaded; GetUserData then
+            // The first navigation only gets WebView2 to raise DOMContentLoaded; its handler then
             // redirects to the local server on the chosen port.
             Uri targetUri = new Uri("http://localhost/" + Path.GetFullPath(filePath));
             webView.Source = targetUri;
         }
 
-        async void GetUserData(object o, Microsoft.Web.WebView2.Core.CoreWebView2DOMContentLoadedEventArgs ad) {
+        async void CoreWebView2_DOMContentLoaded(object sender, Microsoft.Web.WebView2.Core.CoreWebView2DOMContentLoadedEventArgs e) {
             if (isFirstLoad)
             {
                 // Waits 100 ms before redirecting, and the flag keeps later page loads from
@@ -118,7 +118,7 @@ namespace PELDEBEX.ServerCluster.Personal
         /// Stops the server before the window closes; server is null if Load failed before creating
         /// it.
         /// </summary>
-        private void FrmMain_FormClosing(object o, FormClosingEventArgs ad)
+        private void FrmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (server != null)
             {
