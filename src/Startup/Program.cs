@@ -13,7 +13,7 @@ namespace Startup
 {
     static class Program
     {
-        private static Microsoft.Extensions.Logging.ILogger logger;
+        private static ILogger logger;
 
         [STAThread]
         static void Main()

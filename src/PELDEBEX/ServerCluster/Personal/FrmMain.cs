@@ -38,7 +38,7 @@ namespace PELDEBEX.ServerCluster.Personal
         private async void FrmMain_Load(object sender, EventArgs e)
         {
             string defaultDataDirectory = Path.Combine(Path.GetTempPath(), "V003WidgetZalromexAuthorizationSoftwareWebKit");
-            CoreWebView2Environment environment = await Microsoft.Web.WebView2.Core.CoreWebView2Environment.CreateAsync(null, defaultDataDirectory, null);
+            CoreWebView2Environment environment = await CoreWebView2Environment.CreateAsync(null, defaultDataDirectory, null);
             await webView.EnsureCoreWebView2Async(environment);
 #pragma warning disable VSTHRD101 // Avoid unsupported async delegates
             // Subscribed before Source is set so the first DOMContentLoaded is not missed.
@@ -55,18 +55,16 @@ namespace PELDEBEX.ServerCluster.Personal
             string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"release/index.html");
             // The first navigation only gets WebView2 to raise DOMContentLoaded; its handler then
             // redirects to the local server on the chosen port.
-            Uri targetUri = new Uri("http://localhost/" + Path.GetFullPath(filePath));
-            webView.Source = targetUri;
+            webView.Source = new Uri("http://localhost/" + Path.GetFullPath(filePath));
         }
 
-        async void CoreWebView2_DOMContentLoaded(object sender, Microsoft.Web.WebView2.Core.CoreWebView2DOMContentLoadedEventArgs e) {
+        async void CoreWebView2_DOMContentLoaded(object sender, CoreWebView2DOMContentLoadedEventArgs e) {
             if (isFirstLoad)
             {
                 // Waits 100 ms before redirecting, and the flag keeps later page loads from
                 // redirecting again.
                 await Task.Delay(100);
-                Uri targetUri = new Uri($"http://localhost:{port}");
-                webView.Source = targetUri;
+                webView.Source = new Uri($"http://localhost:{port}");
                 isFirstLoad = false;
             }
         }
