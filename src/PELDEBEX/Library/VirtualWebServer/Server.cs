@@ -29,6 +29,8 @@ namespace PELDEBEX.Library.VirtualWebServer
 
         public void Stop()
         {
+            // Mono's Close alone leaves IsListening true, and Listen would then loop without end.
+            listener.Stop();
             listener.Close();
         }
 
